@@ -143,7 +143,7 @@ public class Button{
 	/// zero size and no touch can hit it.
 	/// </summary>
 	static public void Initialize(){
-		_frame_draw_time = GameCenter.g_fDrawFrameTime;
+		_frame_draw_time = GameCenter.kkU34wb;
 		_selected_color = new Color(0.4f,0.4f,0.4f,1);
 	}
 

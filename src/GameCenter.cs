@@ -4,7 +4,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-public class GameCenter : MonoBehaviour, Button.BzBUQec {
+public class GameCenter : MonoBehaviour, Button.ButtonListener {
 
 	public const int BxPPxx = 640;
 	public const int DA5AC8 = 1136;
@@ -331,8 +331,8 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			kkU34wb = IoDDOf;
 		}
 
-		Sprite.FkfbkXb();
-		Button.FkfbkXb();
+		Sprite.Initialize();
+		Button.Initialize();
 		isFreeMode = false;
 		isVanish = false;
 		selectedCube = null;
@@ -384,7 +384,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
                 cubes[i] = (Instantiate(Resources.Load("cube")) as GameObject).GetComponent<GameCube>();
                 cubes[i].transform.parent = rubikCube.transform;
                 cubes[i].setID(i);
-                cubes[i].yoHDxbb(cubePositions[i]);
+                cubes[i].resetTransform(cubePositions[i]);
 			}
 			// Sticker materials follow the index layout. 0 to 8 are the top layer, 18 to 26 the
 			// bottom, i*3 the left column and i*3+2 the right column.
@@ -399,7 +399,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			}
 			for (int i = 0; i < cubes.Length; i++)
 			{
-				cubes[i].siPobg(0);
+				cubes[i].setState(0);
 			}
 		}
 
@@ -648,7 +648,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		{
 			if (blinkButtons)
 			{
-				Button.RXsot1++;
+				Button.g_iBlinkTime++;
 			}
 			// Outside free and mode-select states, animation and replay advance only on every
 			// other frame, which halves their speed.
@@ -783,7 +783,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 					if (Physics.Raycast(ray, out hit, 10f))
 					{
 						selectedCube = hit.collider.gameObject.GetComponent<GameCube>();
-						if (selectedCube != null && selectedCube.giZRxx(1))
+						if (selectedCube != null && selectedCube.isState(1))
 						{
 							markBlinking = false;
 							mat_mark.color = Color.yellow;
@@ -912,59 +912,59 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		// The offline notice takes input first, then any dialog, then the buttons of the current
 		// state.
 		if (showNotNet) {
-			doneButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+			doneButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 		} else if (dialogState > 0) {
 			if(dialogState < 150){
-				doneButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				doneButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 			}
 			else{
-				notOpenButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				notOpenButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 			}
 		} else {
 			switch (gameState) {
 			case 0:
 				break;
 			case 1:
-				menuButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				menuButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				break;
 			case 2:	// 2.
 				break;
 			case 3:	// 3.
 				break;
 			case 4:	// select free, teach, demonstrate mode.
-				commonButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
-				startButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				commonButtons.Touch(oqlG2ec, pointer_x, pointer_y);
+				startButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				if (!isFreeMode) {
-					turnButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+					turnButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				}
 				break;
 			case 5:	// free mode.
-				commonButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
-				turnButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
-				freeButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				commonButtons.Touch(oqlG2ec, pointer_x, pointer_y);
+				turnButtons.Touch(oqlG2ec, pointer_x, pointer_y);
+				freeButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				break;
 			case 6:	// teach mode begin page.
-				commonButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
-				teachButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				commonButtons.Touch(oqlG2ec, pointer_x, pointer_y);
+				teachButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				break;
 			case 7:	// teach mode.
-				commonButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
-				teachButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				commonButtons.Touch(oqlG2ec, pointer_x, pointer_y);
+				teachButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				break;
 			case 8:	// teach mode over page.
-				commonButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				commonButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				break;
 			case 9:	// demonstrate mode.
-				commonButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
-				restartButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				commonButtons.Touch(oqlG2ec, pointer_x, pointer_y);
+				restartButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				break;
 			case 10:	// demonstrate show mode.
-				commonButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+				commonButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				if(showState==1){
-					showButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+					showButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				}
 				else if(showState!=0){
-					teachButtons.tSIRvQb(oqlG2ec, pointer_x, pointer_y);
+					teachButtons.Touch(oqlG2ec, pointer_x, pointer_y);
 				}
 				break;
 			}
@@ -974,7 +974,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 	/* ID : button ID.
 	 * button_event : 0 press, 1 move, 2 release.
 	 */
-	public void L9WT8zb(int ID, int button_event) {
+	public void call_TchBUTTON(int ID, int button_event) {
 
 		if (button_event == 2) 
 		{
@@ -1772,7 +1772,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						{
 							cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.up, 90f);
 						}
-						cubes[indexA].yoHDxbb(cubePositions[indexA]);
+						cubes[indexA].resetTransform(cubePositions[indexA]);
 						if(j06YF_b)
 						{	// for group calcInHand Redundance ID.
 							targetIds[indexA] = targetIdsBuffer[indexB];
@@ -1788,7 +1788,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 					{
 						cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.up, 90f);
 					}
-					cubes[indexA].yoHDxbb(cubePositions[indexA]);
+					cubes[indexA].resetTransform(cubePositions[indexA]);
 				}
 			}
 			else if(axis == 1) 
@@ -1804,7 +1804,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						{
 							cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.down, 90f);
 						}
-						cubes[indexA].yoHDxbb(cubePositions[indexA]);
+						cubes[indexA].resetTransform(cubePositions[indexA]);
 						if(j06YF_b)
 						{	// for group calcInHand Redundance ID.
 							targetIds[indexA] = targetIdsBuffer[indexB];
@@ -1820,7 +1820,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 					{
 						cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.down, 90f);
 					}
-					cubes[indexA].yoHDxbb(cubePositions[indexA]);
+					cubes[indexA].resetTransform(cubePositions[indexA]);
 				}
 			}
 			else if(axis == 2) 
@@ -1836,7 +1836,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						{
 							cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.forward, 90f);
 						}
-						cubes[indexA].yoHDxbb(cubePositions[indexA]);
+						cubes[indexA].resetTransform(cubePositions[indexA]);
 						if(j06YF_b)
 						{	// for group calcInHand Redundance ID.
 							targetIds[indexA] = targetIdsBuffer[indexB];
@@ -1852,7 +1852,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 					{
 						cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.forward, 90f);
 					}
-					cubes[indexA].yoHDxbb(cubePositions[indexA]);
+					cubes[indexA].resetTransform(cubePositions[indexA]);
 				}
 			}
 			else if(axis == 3) 
@@ -1868,7 +1868,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						{
 							cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.back, 90f);
 						}
-						cubes[indexA].yoHDxbb(cubePositions[indexA]);
+						cubes[indexA].resetTransform(cubePositions[indexA]);
 						if(j06YF_b)
 						{	// for group calcInHand Redundance ID.
 							targetIds[indexA] = targetIdsBuffer[indexB];
@@ -1884,7 +1884,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 					{
 						cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.back, 90f);
 					}
-					cubes[indexA].yoHDxbb(cubePositions[indexA]);
+					cubes[indexA].resetTransform(cubePositions[indexA]);
 				}
 			}
 			else if(axis == 4) 
@@ -1900,7 +1900,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						{
 							cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.right, 90f);
 						}
-						cubes[indexA].yoHDxbb(cubePositions[indexA]);
+						cubes[indexA].resetTransform(cubePositions[indexA]);
 						if(j06YF_b)
 						{	// for group calcInHand Redundance ID.
 							targetIds[indexA] = targetIdsBuffer[indexB];
@@ -1916,7 +1916,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 					{
 						cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.right, 90f);
 					}
-					cubes[indexA].yoHDxbb(cubePositions[indexA]);
+					cubes[indexA].resetTransform(cubePositions[indexA]);
 				}
 			}
 			else if(axis == 5) 
@@ -1932,7 +1932,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						{
 							cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.left, 90f);
 						}
-						cubes[indexA].yoHDxbb(cubePositions[indexA]);
+						cubes[indexA].resetTransform(cubePositions[indexA]);
 						if(j06YF_b)
 						{	// for group calcInHand Redundance ID.
 							targetIds[indexA] = targetIdsBuffer[indexB];
@@ -1948,7 +1948,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 					{
 						cubes[indexA].transform.RotateAround(rubikCube.transform.position, Vector3.left, 90f);
 					}
-					cubes[indexA].yoHDxbb(cubePositions[indexA]);
+					cubes[indexA].resetTransform(cubePositions[indexA]);
 				}
 			}
 		}
@@ -2166,8 +2166,8 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			// Cubes return to the slot equal to their id, and their rotation is cleared. The
 			// sticker arrays are then reset to the solved colours to match.
 			cubes [id].transform.localEulerAngles = new Vector3(0, 0, 0);
-			cubes [id].yoHDxbb (cubePositions [id]);
-			cubes [id].siPobg (0);
+			cubes [id].resetTransform (cubePositions [id]);
+			cubes [id].setState (0);
 			cubes [id].setFinishState (false);
 		}
 
@@ -2505,7 +2505,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 							setOkButtons ();
 							setCue (0, 2);
 							keepTarget = true;
-							cubes [targetSlot].siPobg (3);
+							cubes [targetSlot].setState (3);
 						} 
 						else if(targetSlot == 0) 
 						{
@@ -2515,7 +2515,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 							setOkButtons ();
 							setCue (0, 2);
 							keepTarget = true;
-							cubes [targetSlot].siPobg (3);
+							cubes [targetSlot].setState (3);
 						} 
 						else if(targetSlot == 2) 
 						{
@@ -2524,7 +2524,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 							setOkButtons ();
 							setCue (0, 2);
 							keepTarget = true;
-							cubes [targetSlot].siPobg (3);
+							cubes [targetSlot].setState (3);
 						} 
 						else if (targetSlot == 8) 
 						{
@@ -2663,7 +2663,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 							setOkButtons ();
 							setCue (0, 2);
 							keepTarget = true;
-							cubes [targetSlot].siPobg (3);
+							cubes [targetSlot].setState (3);
 						} 
 						else if(targetSlot == 1) 
 						{
@@ -2673,7 +2673,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 							setOkButtons ();
 							setCue (0, 2);
 							keepTarget = true;
-							cubes [targetSlot].siPobg (3);
+							cubes [targetSlot].setState (3);
 						} 
 						else if(targetSlot == 5) 
 						{
@@ -2682,7 +2682,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 							setOkButtons ();
 							setCue (0, 2);
 							keepTarget = true;
-							cubes [targetSlot].siPobg (3);
+							cubes [targetSlot].setState (3);
 						} 
 						else if(targetSlot == 7) 
 						{
@@ -2791,9 +2791,9 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			{
 				for (int i = 0; i < 27; i++) 
 				{
-					if (cubes [i].giZRxx (4)) 
+					if (cubes [i].isState (4)) 
 					{
-						cubes [i].siPobg (0);
+						cubes [i].setState (0);
 						if (AfQzvbc ()) 
 						{
 							cubes [i].setVanish (true);
@@ -2875,7 +2875,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						setOkButtons ();
 						setCue (0, 2);
 						keepTarget = true;
-						cubes [targetSlot].siPobg (3);
+						cubes [targetSlot].setState (3);
 					}
 					else if(targetSlot == 11) 
 					{
@@ -2884,7 +2884,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						setOkButtons ();
 						setCue (0, 2);
 						keepTarget = true;
-						cubes [targetSlot].siPobg (3);
+						cubes [targetSlot].setState (3);
 					} 
 					else if(targetSlot == 15) 
 					{
@@ -2893,7 +2893,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 						setOkButtons ();
 						setCue (0, 2);
 						keepTarget = true;
-						cubes [targetSlot].siPobg (3);
+						cubes [targetSlot].setState (3);
 					} 
 					else 
 					{
@@ -2953,9 +2953,9 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			{
 				for (int i = 0; i < 27; i++) 
 				{
-					if (cubes [i].giZRxx (4)) 
+					if (cubes [i].isState (4)) 
 					{
-						cubes [i].siPobg (0);
+						cubes [i].setState (0);
 						if (AfQzvbc ()) 
 						{
 							cubes [i].setVanish (true);
@@ -3416,10 +3416,10 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			int id=rotateIndexTimes(i,orientation);
 			if(cubes[id].getID()!=i || r0hzyT[0][id]!=0)
 			{
-				cubes[id].siPobg(1);
+				cubes[id].setState(1);
 			}
 			else if(clear){
-				cubes[id].siPobg(0);
+				cubes[id].setState(0);
 			}
 		}
 	}
@@ -3436,15 +3436,15 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		}
 		for(int i=0; i<9; i++)
 		{
-			if(cubes[i].giZRxx(1))
+			if(cubes[i].isState(1))
 			{
 				if(selectedCube==cubes[i])
 				{
 					targetId=targetIds[i];
-					cubes[i].siPobg(3);
+					cubes[i].setState(3);
 				}
 				else{
-					cubes[i].siPobg(0);
+					cubes[i].setState(0);
 				}
 			}
 			else
@@ -3471,17 +3471,17 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		for(int i=0;i<18;i++)
 		{
 			if(i<9){
-				cubes[i].siPobg(0);
+				cubes[i].setState(0);
 			}
-			else if(cubes[i].giZRxx(1))
+			else if(cubes[i].isState(1))
 			{
 				if(selectedCube==cubes[i])
 				{
 					targetId=targetIds[i];
-					cubes[i].siPobg(3);
+					cubes[i].setState(3);
 				}
 				else{
-					cubes[i].siPobg(0);
+					cubes[i].setState(0);
 				}
 			}
 		}
@@ -3506,7 +3506,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 				}
 				else
 				{
-					cubes[i].siPobg(1);
+					cubes[i].setState(1);
 				}
 			}
 		}
@@ -3522,7 +3522,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 				}
 				else if(instructionIndex>=GameData.instruction.Length)
 				{
-					cubes[15].siPobg(1);
+					cubes[15].setState(1);
 				}
 				if(r0hzyT[5][5]==r0hzyT[5][4] && r0hzyT[3][3]==r0hzyT[3][4])
 				{
@@ -3530,7 +3530,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 				}
 				else if(instructionIndex>=GameData.instruction.Length)
 				{
-					cubes[17].siPobg(1);
+					cubes[17].setState(1);
 				}
 				if(r0hzyT[2][3]==r0hzyT[2][4] && r0hzyT[4][5]==r0hzyT[4][4])
 				{
@@ -3538,7 +3538,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 				}
 				else if(instructionIndex>=GameData.instruction.Length)
 				{
-					cubes[9].siPobg(1);
+					cubes[9].setState(1);
 				}
 				if(r0hzyT[4][3]==r0hzyT[4][4] && r0hzyT[3][5]==r0hzyT[3][4])
 				{
@@ -3546,13 +3546,13 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 				}
 				else if(instructionIndex>=GameData.instruction.Length)
 				{
-					cubes[11].siPobg(1);
+					cubes[11].setState(1);
 				}
 				if(count<18 && instructionIndex>=GameData.instruction.Length)
 				{
 					for(int i=0; i<9; i++)
 					{
-						cubes[i].siPobg(2);
+						cubes[i].setState(2);
 					}
 				}
 			}
@@ -3610,9 +3610,9 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			{
 
 				currentSlot = i;
-				if (!cubes [i].giZRxx (4)) 
+				if (!cubes [i].isState (4)) 
 				{
-					cubes [i].siPobg (4);
+					cubes [i].setState (4);
 				}
 			}
 		}
@@ -3781,17 +3781,17 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 	private void clearHints() {
 		for (int i = 0; i < 27; i++)
 		{
-			if (cubes [i].giZRxx (3)) 
+			if (cubes [i].isState (3)) 
 			{
 				if (!keepTarget) {
-					cubes [i].siPobg (0);
+					cubes [i].setState (0);
 					if (AfQzvbc ()) {
 						cubes [i].setVanish (true);
 					}
 				}
 			} 
-			else if (cubes [i].giZRxx (5)) {
-				cubes [i].siPobg (0);
+			else if (cubes [i].isState (5)) {
+				cubes [i].setState (0);
 				if (AfQzvbc ()) {
 					cubes [i].setVanish (true);
 				}
@@ -3803,36 +3803,36 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 	{
 		if(VKEWm8 == 1)
 		{
-			cubes[7].siPobg(5);
-			cubes[5].siPobg(5);
+			cubes[7].setState(5);
+			cubes[5].setState(5);
 		}
 		else if(VKEWm8 == 2)
 		{
-			cubes[1].siPobg(5);
-			cubes[3].siPobg(5);
-			cubes[4].siPobg(5);
-			cubes[5].siPobg(5);
-			cubes[7].siPobg(5);
+			cubes[1].setState(5);
+			cubes[3].setState(5);
+			cubes[4].setState(5);
+			cubes[5].setState(5);
+			cubes[7].setState(5);
 		}
 		else if(VKEWm8 == 3)
 		{
 			if(oqlG2ec == 0)
 			{
-				cubes[8].siPobg(5);
+				cubes[8].setState(5);
 			}
 			else
 			{
-				cubes[0].siPobg(5);
-				cubes[8].siPobg(5);
+				cubes[0].setState(5);
+				cubes[8].setState(5);
 			}
 		}
 		else if(VKEWm8 == 4)
 		{
-			cubes[0].siPobg(5);
+			cubes[0].setState(5);
 		}
 		else if(VKEWm8 == 5)
 		{
-			cubes[7].siPobg(5);
+			cubes[7].setState(5);
 		}
 		if(AfQzvbc())
 		{
@@ -4019,7 +4019,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			GUI.color = colors[10];
 			GUI.DrawTexture (screenRect, nfvFYw.img_bg, ScaleMode.ScaleAndCrop, true, 0f);
 			GUI.color = Color.white;
-			dialogSprite.M3ACiOb();
+			dialogSprite.Draw();
 			GUI.color = Color.red;
 			GUI.skin.label.fontSize=fontSize[1];
 			if(dialogState < 150)
@@ -4033,23 +4033,23 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			GUI.color = Color.white;
 			if(dialogState<150)
 			{
-				doneButtons.M3ACiOb();
+				doneButtons.Draw();
 			}
 			else
 			{
-				notOpenButtons.M3ACiOb();
+				notOpenButtons.Draw();
 			}
 		}
 		if(showNotNet){
 			GUI.color = colors[10];
 			GUI.DrawTexture(screenRect, nfvFYw.img_bg, ScaleMode.ScaleAndCrop, true, 0f);
 			GUI.color=Color.white;
-			dialogSprite.M3ACiOb();
+			dialogSprite.Draw();
 			GUI.color=Color.red;
 			GUI.skin.label.fontSize=fontSize[1];
 			GUI.Label(dialogRect, GameData.dialog[9]);
 			GUI.color=Color.white;
-			doneButtons.M3ACiOb();
+			doneButtons.Draw();
 		}
 		if(showFps)
 		{
@@ -4167,9 +4167,9 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		GUI.color = colors[0];
 		GUI.DrawTexture (screenRect, nfvFYw.img_bg, ScaleMode.ScaleAndCrop, true, 0f);
 		GUI.color = Color.white;
-		nameDownSprite.M3ACiOb();
-		nameSprite.M3ACiOb();
-		menuButtons.M3ACiOb();
+		nameDownSprite.Draw();
+		nameSprite.Draw();
+		menuButtons.Draw();
 	}
 
 	void drawFreePlay() 
@@ -4185,37 +4185,37 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 	void drawSelectMode() 
 	{
 		drawModeTitle ();
-		commonButtons.M3ACiOb();
+		commonButtons.Draw();
 		if (!isFreeMode) 
 		{
 			drawSystemText(0);
-			turnButtons.M3ACiOb();
+			turnButtons.Draw();
 		}
 		else
 		{
 			drawSystemText(3);
 		}
-		startButtons.M3ACiOb();
+		startButtons.Draw();
 	}
 
 	/* free mode.
 	 */
 	void drawFreeMode() {
 		drawTimer ();
-		turnButtons.M3ACiOb();
+		turnButtons.Draw();
 		if (isSolved)
 		{
 			GUI.color = colors[10];
 			GUI.DrawTexture (screenRect, nfvFYw.img_bg, ScaleMode.ScaleAndCrop, true, 0f);
 			GUI.color = Color.white;
-			dialogSprite.M3ACiOb();
+			dialogSprite.Draw();
 			GUI.color = Color.red;
 			GUI.skin.label.fontSize=fontSize[1];
 			GUI.Label (dialogRect, GameData.dialog[5]+"用时"+getSeconds()+"秒 ! ");
 			GUI.color=Color.white;
 		}
-		commonButtons.M3ACiOb();
-		freeButtons.M3ACiOb();
+		commonButtons.Draw();
+		freeButtons.Draw();
 	}
 
 	void drawTeachBegin() 
@@ -4223,8 +4223,8 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		drawTeachTitle ();
 		drawSystemText (1);
 		drawSteps(false);
-		commonButtons.M3ACiOb();
-		teachButtons.M3ACiOb();
+		commonButtons.Draw();
+		teachButtons.Draw();
 	}
 
 	void drawTeach() 
@@ -4232,9 +4232,9 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		drawTeachCue ();
 		drawTeachTitle ();
 		drawSteps (true);
-		commonButtons.M3ACiOb();
-		teachButtons.M3ACiOb();
-		turnButtons.M3ACiOb();
+		commonButtons.Draw();
+		teachButtons.Draw();
+		turnButtons.Draw();
 	}
 
 	void drawTeachOver() 
@@ -4242,17 +4242,17 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 		drawTeachCue ();
 		drawTeachTitle ();
 		drawSteps (true);
-		commonButtons.M3ACiOb();
-		turnButtons.M3ACiOb();
-		teachButtons.M3ACiOb();
+		commonButtons.Draw();
+		turnButtons.Draw();
+		teachButtons.Draw();
 	}
 
 	// teach finished.
 	void drawDemonstrate() 
 	{
 		drawSystemText (2);
-		commonButtons.M3ACiOb();
-		restartButtons.M3ACiOb();
+		commonButtons.Draw();
+		restartButtons.Draw();
 	}
 
 	// show mode.
@@ -4261,7 +4261,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			GUI.color = colors[11];
 			GUI.DrawTexture (screenRect, nfvFYw.img_bg, ScaleMode.ScaleAndCrop, true, 0f);
 			GUI.color = Color.white;
-			paperSprite.M3ACiOb();
+			paperSprite.Draw();
 
 			GUI.color=Color.blue;
 			GUI.skin.label.fontSize=fontSize[1];
@@ -4269,14 +4269,14 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			GUI.color=Color.red;
 			GUI.Label (introduceRect, showPlayText);
 			GUI.color = Color.white;
-			showButtons.M3ACiOb();
+			showButtons.Draw();
 		}
 		else if(showState!=0)
 		{
-			paperSprite.M3ACiOb();
-			commonButtons.M3ACiOb();
-			teachButtons.M3ACiOb();
-			turnButtons.M3ACiOb();
+			paperSprite.Draw();
+			commonButtons.Draw();
+			teachButtons.Draw();
+			turnButtons.Draw();
 			drawSteps (true);
 			GUI.color=Color.blue;
 			GUI.skin.label.fontSize=fontSize[1];
@@ -4286,14 +4286,14 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 			GUI.color=Color.white;
 		}
 		drawModeTitle ();
-		commonButtons.M3ACiOb();
+		commonButtons.Draw();
 	}
 
 	/* show teach cue.
 	 */
 	void drawTeachCue() 
 	{
-		paperSprite.M3ACiOb();
+		paperSprite.Draw();
 		GUI.skin.label.fontSize=fontSize[1];
 		// An instruction index in range overrides the cue text.
 		if (instructionIndex >= 0 && instructionIndex < GameData.instruction.Length) {
@@ -4407,7 +4407,7 @@ public class GameCenter : MonoBehaviour, Button.BzBUQec {
 	}
 
 	void drawSystemText(int ID) {
-		paperSprite.M3ACiOb();
+		paperSprite.Draw();
 		GUI.color = Color.red;
 		GUI.skin.label.fontSize=fontSize[1];
 		GUI.Label (introduceRect, GameData.system[ID]);
