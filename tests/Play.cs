@@ -67,10 +67,26 @@ public class Play : IDisposable
 		Frame();
 	}
 
-	/// <summary>Runs frames until no turn is animating.</summary>
+	/// <summary>Taps a block where the camera's ray reaches it first; false when it is hidden.</summary>
+	public bool TapBlock(GameCube block)
+	{
+		foreach (Vector3 side in new[] { Vector3.up, Vector3.right, Vector3.forward })
+		{
+			Vector3 p = Camera.main.WorldToScreenPoint(block.transform.position + side * 0.45f);
+			RaycastHit hit;
+			if (Physics.Raycast(Camera.main.ScreenPointToRay(p), out hit, 10f) && hit.collider.gameObject == block.gameObject)
+			{
+				Tap(p.x, Screen.height - p.y);
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>Runs frames until no turn is animating or replaying.</summary>
 	public void Settle()
 	{
-		for (int i = 0; i < 100 && Get<int>("currentTurn") >= 0; i++)
+		for (int i = 0; i < 2000 && (Get<int>("currentTurn") >= 0 || game.giZRxx(8) || Get<bool>("isAutoPlaying")); i++)
 		{
 			Frame();
 		}
