@@ -14,6 +14,14 @@ public class Play : IDisposable
 	public GameCenter game;
 	public List<string> reports = new List<string>();
 
+	/// <summary>Tests reach only the server stand-in they start, never a proxy of the machine's.</summary>
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void NoOutsideProxy()
+	{
+		Environment.SetEnvironmentVariable("http_proxy", null);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", null);
+	}
+
 	public Play(int width = 640, int height = 1136, int seed = 1)
 	{
 		Engine.Reported += reports.Add;
