@@ -96,10 +96,8 @@ public class AdTests : IDisposable
 		UnityPlayerActivity.currentActivity.setADNumAndroid(0, 12345);
 		UnityPlayerActivity.currentActivity.setADNumAndroid(1, 79 + 19 * 3);
 		UnityPlayerActivity.currentActivity.setADNumAndroid(2, Stored(3, 1225));
-		Application.internetReachability = NetworkReachability.NotReachable;
 		using (Play play = new Play())
 		{
-			Application.internetReachability = NetworkReachability.NotReachable;
 			Assert.Equal(new[] { 0, 0, 3 }, new[] { Net(play, 0), Net(play, 1), Net(play, 2) });
 			Assert.Equal(new[] { 0, 0, 1225 }, new[] { play.Get<int>("netYear"), play.Get<int>("netMonth"), play.Get<int>("netDay") });
 		}
