@@ -183,6 +183,8 @@ public class Button{
 		}
 		// Moving the button puts it back at idle size even while it is selected or disabled.
 		_current_rect = _idle_rect;
+		// The blink rect follows the button to its new position.
+		SetBlink(_button_blink_flag);
 	}
 	
 	/**

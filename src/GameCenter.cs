@@ -4510,11 +4510,17 @@ public class GameCenter : MonoBehaviour, Button.ButtonListener {
 			int year = DateTime.Now.Year;
 			int month = DateTime.Now.Month;
 			int day = DateTime.Now.Day;
+			if(localYear!=year)
+				setLocalNum(0,0);
 			localYear = year;
 			// Local month key is the two-digit year*100 + month, for example 1503. Day key is
 			// month*100 + day, for example 312. These must match the forms in GetNetTime, or every
 			// call looks like a date change and resets the counters.
+			if(localMonth!=year % 100 * 100 + month)
+				setLocalNum(1,0);
 			localMonth = year % 100 * 100 + month;
+			if(localDay!=month * 100 + day)
+				setLocalNum(2,0);
 			localDay = month * 100 + day;
 		}
 	}
@@ -4562,6 +4568,7 @@ public class GameCenter : MonoBehaviour, Button.ButtonListener {
 			timeDay = int.Parse(parts [1])*100+int.Parse(parts [2]);
 		} 
 		else {
+			www.Dispose ();
 			www = new WWW ("http://time2.cube-service.example:9902/test0001/cube_2015_0001");
 			while (!www.isDone) {
 				waitFrames++;
@@ -4583,6 +4590,7 @@ public class GameCenter : MonoBehaviour, Button.ButtonListener {
 			else {
 				// This third source is split on '='. The first ten digits after the '=' are read
 				// as Unix seconds.
+				www.Dispose ();
 				www = new WWW ("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2");
 				while (!www.isDone) {
 					waitFrames++;
@@ -4642,6 +4650,7 @@ public class GameCenter : MonoBehaviour, Button.ButtonListener {
 				}
 			}
 		}
+		www.Dispose ();
 		// One successful source sets isHasNetTime. From then on the ad limits read the network
 		// counters. When a date key changes, the matching network and local counters both restart
 		// at zero.
@@ -4789,6 +4798,7 @@ public class GameCenter : MonoBehaviour, Button.ButtonListener {
 			text = www.text;
 			parts = text.Split ('-');
 		}
+		www.Dispose ();
 		if (parts != null && parts.Length == 3) {
 			yearMaxNum = int.Parse(parts [0]);
 			monthMaxNum = int.Parse(parts [1]);

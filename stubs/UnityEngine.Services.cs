@@ -145,10 +145,11 @@ namespace UnityEngine
 	/// A real HTTP GET, sent only through the http_proxy setting; with none set the request fails at
 	/// once, as with no connection. A failed request is done with an empty text.
 	/// </summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		volatile bool done;
 		string body = string.Empty;
+		HttpClient client;
 
 		public WWW(string url)
 		{
@@ -158,7 +159,7 @@ namespace UnityEngine
 				done = true;
 				return;
 			}
-			HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(proxy), UseProxy = true });
+			client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(proxy), UseProxy = true });
 			client.GetStringAsync(url).ContinueWith(t =>
 			{
 				if (t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
@@ -178,6 +179,15 @@ namespace UnityEngine
 		public string text
 		{
 			get { return body; }
+		}
+
+		/// <summary>Aborts a request still running, closing its connection.</summary>
+		public void Dispose()
+		{
+			if (client != null)
+			{
+				client.Dispose();
+			}
 		}
 	}
 

@@ -58,6 +58,30 @@ public class TeachTests
 		}
 	}
 
+	[Fact]
+	public void AMovedBlinkingButtonPulsesAtItsNewPlace()
+	{
+		using (Play play = new Play())
+		{
+			play.Press(31);
+			play.Press(34);
+			play.Settle();
+			Assert.True(play.Button(43).GetState(Button.IDLE));
+			play.Button(43).SetPosition(200, 300);
+			Rect[] rects = new Rect[2];
+			// Count 0 draws the idle rect, count 180 (step 18 of the cycle) the enlarged pulse.
+			foreach (int i in new[] { 0, 1 })
+			{
+				Button.g_iBlinkTime = 180 * i;
+				play.Frame();
+				rects[i] = GUI.drawn.Last(r => r.texture == "img_ok").rect;
+				Assert.Equal(200f, rects[i].x + rects[i].width / 2, 3);
+				Assert.Equal(300f, rects[i].y + rects[i].height / 2, 3);
+			}
+			Assert.True(rects[1].width > rects[0].width);
+		}
+	}
+
 	static Play SolvedTopKnown()
 	{
 		Play play = new Play();
