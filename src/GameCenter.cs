@@ -4511,16 +4511,22 @@ public class GameCenter : MonoBehaviour, Button.ButtonListener {
 			int month = DateTime.Now.Month;
 			int day = DateTime.Now.Day;
 			if(localYear!=year)
+			{
 				setLocalNum(0,0);
+			}
 			localYear = year;
 			// Local month key is the two-digit year*100 + month, for example 1503. Day key is
 			// month*100 + day, for example 312. These must match the forms in GetNetTime, or every
 			// call looks like a date change and resets the counters.
 			if(localMonth!=year % 100 * 100 + month)
+			{
 				setLocalNum(1,0);
+			}
 			localMonth = year % 100 * 100 + month;
 			if(localDay!=month * 100 + day)
+			{
 				setLocalNum(2,0);
+			}
 			localDay = month * 100 + day;
 		}
 	}
